@@ -10,7 +10,7 @@ internal class Program
 {
     private static void Main(string[] args)
     {
-        string root = @"C:\GDMO\BDMO\DProject_vs2022\Tool\BinXmlConverter2\bin\Debug\net8.0-windows";
+        string root = args.Length > 0 ? args[0] : @"C:\GDMO\BDMO\DProject_vs2022\Tool\BinXmlConverter2\bin\Debug\net8.0-windows";
         string source = Path.Combine(root, "DATA", "Skill.bin");
         string xmlDir = Path.Combine(root, "XML", "Skill");
         Directory.CreateDirectory(xmlDir);
