@@ -24,8 +24,8 @@ internal class Program
         // lost in the XML step shows only as a byte mismatch.
         var (skills, tamerSkills, areaChecks) = SkillPackage.ReadFromBinary(source);
         SkillPackage.ExportToXml(xmlA, xmlB, xmlC, skills, tamerSkills, areaChecks);
-        var (rs, rt, ra) = SkillPackage.ImportFromXml(xmlA, xmlB, xmlC);
-        SkillPackage.WriteToBinary(rebuilt, rs, rt, ra);
+        var (importedSkills, importedTamerSkills, importedAreaChecks) = SkillPackage.ImportFromXml(xmlA, xmlB, xmlC);
+        SkillPackage.WriteToBinary(rebuilt, importedSkills, importedTamerSkills, importedAreaChecks);
 
         byte[] left = File.ReadAllBytes(source);
         byte[] right = File.ReadAllBytes(rebuilt);
